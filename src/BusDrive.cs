@@ -483,7 +483,7 @@ public class BusDrive : MonoBehaviour
         float temp1 = UnityEngine.Random.Range(-.5f, .5f);
         float temp2 = UnityEngine.Random.Range(-.5f, .5f);
         transform.position = new Vector3(transform.position.x + temp1, transform.position.y + 1.0f, transform.position.z + temp2);
-        transform.rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y, 0f);
+        transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, 0f);
     }
 
     IEnumerator unlockAnimation()

@@ -178,10 +178,10 @@ public class ChooseCar : MonoBehaviour {
 		if(www.error == null)
 		{
 			
-			GameObject go = GameObject.Find("forAdd");		
+			GameObject go = GameObject.Find("ForAdd");		
 			if(go)
 			{
-				
+				go.GetComponent<GoogleMobileAdsDemoScript>().showIV();
 			}
 		}		
 	}

@@ -31,7 +31,7 @@ public class change : MonoBehaviour {
         StartCoroutine(cycleImages());
     }
 	public void click(){
-		GameObject go = GameObject.Find ("forAdd");
+		GameObject go = GameObject.Find ("ForAdd");
 		GoogleMobileAdsDemoScript g = go.GetComponent<GoogleMobileAdsDemoScript>();
 		g.moregames ();
 	}
