@@ -62,6 +62,11 @@ namespace Example
             string arg = words.Length > 1 ? words[1] : "";
             string[] by = arg.Split(" by ");
             GameObject actor = by.Length > 1 ? Find(by[1]) : Player();
+            if (!actor && new[] { "stick", "wheel", "speed", "ground", "hit", "enter", "leave" }.Contains(words[0]))
+            {
+                Console.WriteLine("No vehicle here for " + words[0]);
+                return;
+            }
             switch (words[0])
             {
                 case "":
@@ -113,7 +118,7 @@ namespace Example
                 case "enter":
                 case "leave":
                     GameObject zone = Find(by[0]);
-                    if (!zone || !actor)
+                    if (!zone)
                         return;
                     bool enter = words[0] == "enter";
                     Engine.Trigger(actor, zone, enter ? "OnTriggerEnter" : "OnTriggerExit");

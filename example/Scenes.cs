@@ -130,7 +130,7 @@ namespace Example
             drive.lifeScroll.size = 1f;
             foreach (WheelCollider wheel in bus.GetComponentsInChildren<WheelCollider>())
                 Engine.Ground(wheel, road);
-            Script<SkidMark>(Make("skid", parent: bus), s => s.RearWheel = drive.RLWheelCollider);
+            Script<SkidMark>(drive.RLWheelCollider.gameObject, s => s.RearWheel = drive.RLWheelCollider);
             Make("driver", "Player", bus);
             bus.SetActive(false);
             return bus;

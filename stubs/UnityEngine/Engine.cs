@@ -135,12 +135,20 @@ namespace UnityEngine
         internal static void Activate(GameObject g)
         {
             if (!building)
-                Walk(g, x => x.active && x.components.ToList().TrueForAll(c => { Wake(c); return true; }));
+                Walk(g, x =>
+                {
+                    if (x.active)
+                        x.components.ToList().ForEach(Wake);
+                    return x.active;
+                });
         }
 
         // Deactivating an object ends the coroutines of its scripts and its children's.
-        internal static void Deactivate(GameObject g) =>
-            Walk(g, x => x.components.OfType<MonoBehaviour>().ToList().TrueForAll(b => { b.StopAll(); return true; }));
+        internal static void Deactivate(GameObject g) => Walk(g, x =>
+        {
+            x.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.StopAll());
+            return true;
+        });
 
         internal static GameObject Copy(GameObject original, Transform parent)
         {
@@ -162,7 +170,11 @@ namespace UnityEngine
         // Takes an object and its children out of the scene, as a prefab asset for Instantiate.
         public static GameObject Prefab(GameObject g)
         {
-            Walk(g, x => objects.Remove(x) || true);
+            Walk(g, x =>
+            {
+                objects.Remove(x);
+                return true;
+            });
             return g;
         }
 
