@@ -78,7 +78,8 @@ namespace Example
                     Console.WriteLine(Engine.Prefs());
                     return;
                 case "show":
-                    Console.WriteLine(Engine.Named(arg) ? Engine.Describe(Engine.Named(arg)) : "No object named " + arg);
+                    GameObject shown = Engine.Named(arg);
+                    Console.WriteLine(shown ? Engine.Describe(shown) : "No object named " + arg);
                     return;
                 case "key":
                     Engine.Key(arg, true);
@@ -87,7 +88,6 @@ namespace Example
                     if (touching)
                         Engine.Touch(Steering().wheelEvents, EventTriggerType.PointerUp, Finger());
                     touching = false;
-            made = 0;
                     break;
                 case "release":
                     Engine.Key(arg, false);
