@@ -81,6 +81,12 @@ public class BusDrive : MonoBehaviour
         backwordLeftAnimation = false;
         backwordRightAnimation = false;
         hitAnimation = false;
+    }
+
+    // Hiding the bus, as the chooser does, ends its coroutines, so the cheer loop starts each
+    // time the bus is shown.
+    void OnEnable()
+    {
         StartCoroutine("wohooSound");
     }
 
@@ -316,6 +322,7 @@ public class BusDrive : MonoBehaviour
             {
                 FLWheelCollider.steerAngle = 0;
                 FRWheelCollider.steerAngle = 0;
+                currentsteer = 0;
             }
         }
 

@@ -117,8 +117,9 @@ public class JobTests : Harness
     [Fact]
     public void J07_BusPedalsAndEachControlModeSteer()
     {
-        Drive(2, "Level=1");
+        Start("level1", Prefs("Control=2", "CityTruck_Sound=1"), "Level1", "getPlayHit", "wait 0.3");
         WheelCollider wheel = Get<BusDrive>("Bus1").FLWheelCollider;
+        Assert.Contains("Sound started: woho", Do("key up", "speed 20", "wait 5.5", "release up", "speed 0"));
         Do("forCheckDown");
         Assert.Equal(100f, wheel.motorTorque);
         Do("forCheckUp", "revCheckDown");
@@ -239,6 +240,11 @@ public class JobTests : Harness
         Assert.False(mark.activeSelf);
         Do("speed 30", "ground none", "wait 0.1");
         Assert.False(mark.activeSelf);
+        Drive(2);
+        Do("key up", "speed 20", "key right", "wait 0.1");
+        Assert.True(Obj("SkidMarkPrefab").activeSelf);
+        Do("release right", "wait 0.1");
+        Assert.False(Obj("SkidMarkPrefab").activeSelf);
     }
 
     [Fact]
