@@ -22,7 +22,7 @@ namespace Example
 
         public static void Main(string[] args)
         {
-            string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "bus-game-example", "PlayerPrefs.txt");
+            string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "bus-game-example", "PlayerPrefs.txt");
             Directory.CreateDirectory(Path.GetDirectoryName(prefs));
             Start(args.Length > 0 ? args[0] : "splash", prefs);
             string line;
@@ -80,6 +80,12 @@ namespace Example
                 case "show":
                     GameObject shown = Engine.Named(arg);
                     Console.WriteLine(shown ? Engine.Describe(shown) : "No object named " + arg);
+                    return;
+                case "gizmos":
+                    // The editor's scene view: each script draws its gizmos.
+                    int before = Engine.Drawn.Count;
+                    Engine.Scripts.ToList().ForEach(s => Engine.Call(s, "OnDrawGizmos"));
+                    Engine.Drawn.Skip(before).ToList().ForEach(Console.WriteLine);
                     return;
                 case "key":
                     Engine.Key(arg, true);

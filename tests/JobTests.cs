@@ -352,9 +352,8 @@ public class JobTests : Harness
     [Fact]
     public void J20_PathDrawsItsRoute()
     {
-        Start("playarea1");
-        Obj("traffic path").SendMessage("OnDrawGizmos", null);
-        Assert.Equal(3, Engine.Drawn.Count(d => d.StartsWith("line")));
-        Assert.Equal("sphere (10, 0.5, 20) 0.1", Engine.Drawn[1]);
+        string drawn = Start("playarea1", null, "gizmos");
+        Assert.Equal(3, drawn.Split('\n').Count(d => d.StartsWith("line ")));
+        Assert.Contains("line (-13.86, 0.5, 20) (10, 0.5, 20)\nsphere (10, 0.5, 20) 0.1\n", drawn);
     }
 }
