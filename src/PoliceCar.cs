@@ -33,6 +33,7 @@ public class PoliceCar : MonoBehaviour {
 
     private double x;
     private double x1;
+    private int inside;
     public bool Runnable; 
 	void Start () {
         // Needs a scene object named "ForSound" that carries a BGSound component.
@@ -157,55 +158,55 @@ public class PoliceCar : MonoBehaviour {
             {
                 transform.position = new Vector3(-13.86f, 0.5f, 6.38f);
                 transform.rotation = Quaternion.Euler(0, 0, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_2")
             {
                 transform.position = new Vector3(-3.78f, 0.28f, -0.62f);
                 transform.rotation = Quaternion.Euler(0, 90, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_3")
             {
                 transform.position = new Vector3(9.09f, 0.27f, -23.82f);
                 transform.rotation = Quaternion.Euler(0, 180, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_4")
             {
                 transform.position = new Vector3(34.2f, 0.44f, 2.25f);
                 transform.rotation = Quaternion.Euler(0, 0, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_5")
             {
                 transform.position = new Vector3(28.6f, 0.32f, -13.83f);
                 transform.rotation = Quaternion.Euler(0, 270, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_6")
             {
                 transform.position = new Vector3(-21.41f, 0.31f, -37.73f);
                 transform.rotation = Quaternion.Euler(0, 270, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_7")
             {
                 transform.position = new Vector3(10.91f, 0.31f, 37.73f);
                 transform.rotation = Quaternion.Euler(0, 90, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_8")
             {
                 transform.position = new Vector3(-24.26f, 0.31f, -0.625f);
                 transform.rotation = Quaternion.Euler(0, 90, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
             else if (gameObject.name == "taxi 1_9")
             {
                 transform.position = new Vector3(-42.59f, 0.31f, 11.39f);
                 transform.rotation = Quaternion.Euler(0, 0, 0);
-                curentObj = 0;
+                curentObj = 1;
             }
         }
     }
@@ -213,13 +214,12 @@ public class PoliceCar : MonoBehaviour {
     {
         while (true)
         {
-            // Every ResetTime seconds the x position is compared, rounded to 2 decimals. For
-            // example, 12.344 and 12.336 both become 12.34 and count as stuck. Movement purely
-            // along z is not seen.
+            // Every ResetTime seconds the x and z positions are compared, rounded to 2 decimals.
+            // For example, 12.344 and 12.336 both become 12.34 and count as stuck.
             yield return new WaitForSeconds(ResetTime);
             x = System.Math.Round(transform.localPosition.x, 2);
             x1 = System.Math.Round(MyLastPosition.x, 2);
-            if (x == x1)
+            if (x == x1 && System.Math.Round(transform.localPosition.z, 2) == System.Math.Round(MyLastPosition.z, 2))
             {
                 ResetMe();
             }
@@ -234,10 +234,12 @@ public class PoliceCar : MonoBehaviour {
     {
         if (other.gameObject.tag == "AICharacter")
         {
+            inside++;
             Runnable = false;
         }
         if (other.gameObject.tag == "Bus" )
         {
+            inside++;
             Runnable = false;
         }
         if (other.gameObject.tag == "Bus" )
@@ -246,18 +248,18 @@ public class PoliceCar : MonoBehaviour {
         }
     }
     /// <summary>
-    /// One exit resumes driving even if another tagged object is still inside the trigger.
+    /// Driving resumes once the last tagged object has left the trigger.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
         if (other.gameObject.tag == "AICharacter")
         {
-            Runnable = true;
+            Runnable = --inside <= 0;
         }
 
         if (other.gameObject.tag == "Bus" )
         {
-            Runnable = true;
+            Runnable = --inside <= 0;
         }
     }
 }

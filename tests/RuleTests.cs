@@ -71,18 +71,21 @@ public class RuleTests : Harness
         taxi.transform.position = new Vector3(-13.86f, 0.5f, 16f);
         Do("wait 0.02");
         Assert.Equal(-1f, taxi.RearLeftWheel.motorTorque);
-        taxi.transform.position = new Vector3(-13.86f, 0.5f, 6f);
+        taxi.transform.position = new Vector3(-13.86f, 2f, 6.38f);
         Do("wait 0.02");
         Assert.Equal(10f, taxi.RearLeftWheel.motorTorque);
 
         taxi.curentObj = 3;
         Do("wait 4.5");
         Assert.Equal(new Vector3(-13.86f, 0.5f, 6.38f), taxi.transform.position);
-        Assert.Equal(0, taxi.curentObj);
+        Assert.Equal(1, taxi.curentObj);
         taxi.curentObj = 3;
         taxi.transform.position = new Vector3(0f, 0.5f, 0f);
         Do("wait 5");
         Assert.Equal(3, taxi.curentObj);
+        taxi.transform.position = new Vector3(0f, 0.5f, 8f);
+        Do("wait 5");
+        Assert.Equal(new Vector3(0f, 0.5f, 8f), taxi.transform.position);
     }
 
     [Fact]
