@@ -2,10 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// Trigger volume near a pedestrian. While an AI car or the user car is inside, the pedestrian
-/// idles and its AccidentCheck is paused. On exit it walks again.
+/// idles and its AccidentCheck is paused. Once the last one has left it walks again.
 /// </summary>
 public class TriggerAICharacter : MonoBehaviour {
     public GameObject AICharcterObject; 
+    int carsInside;
 	// Use this for initialization
 	void Start () {
 		
@@ -21,6 +22,7 @@ public class TriggerAICharacter : MonoBehaviour {
         CharacterWalking MCScript = AICharcterObject.GetComponent<CharacterWalking>();
         if (other.gameObject.tag == "AICAR")
         {
+            carsInside++;
             MCScript.Walk = false;
             MCScript.GetComponent<Animation>().Stop("C1"); 
             MCScript.GetComponent<Animation>().Play("Idle");
@@ -29,6 +31,7 @@ public class TriggerAICharacter : MonoBehaviour {
         }
         else if (other.gameObject.tag == "UserCar")
         {
+            carsInside++;
             MCScript.Walk = false;
             MCScript.GetComponent<Animation>().Stop("C1");
             MCScript.GetComponent<Animation>().Play("Idle");
@@ -41,14 +44,17 @@ public class TriggerAICharacter : MonoBehaviour {
         CharacterWalking MCScript = AICharcterObject.GetComponent<CharacterWalking>();
         if (other.gameObject.tag == "AICAR")
         {
+            if (--carsInside > 0)
+                return;
             MCScript.Walk = true;
             MCScript.GetComponent<Animation>().Stop("Idle");
             MCScript.GetComponent<Animation>().Play("C1");
-            // Every exit restarts walking, even if another car is still in the trigger.
             MCScript.StartCoroutine("AccidentCheck"); 
         }
         else if (other.gameObject.tag == "UserCar")
         {
+            if (--carsInside > 0)
+                return;
             MCScript.Walk = true;
             MCScript.GetComponent<Animation>().Stop("Idle");
             MCScript.GetComponent<Animation>().Play("C1");

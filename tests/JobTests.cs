@@ -210,6 +210,11 @@ public class JobTests : Harness
         Do("leave Crossing by taxi 1_1", "wait 1");
         Assert.True(Get<Animation>("Walker").IsPlaying("C1"));
         Assert.InRange(Obj("Walker").transform.position.x - stood.x, 1.1f, 1.3f);
+
+        Start("playarea", null, "enter Crossing by taxi 1_1", "enter Crossing", "leave Crossing by taxi 1_1");
+        Assert.False(Get<CharacterWalking>("Walker").Walk);
+        Do("leave Crossing");
+        Assert.True(Get<CharacterWalking>("Walker").Walk);
     }
 
     [Fact]
