@@ -90,13 +90,11 @@ public class ChooseCar : MonoBehaviour {
 	void ShowNext()
 	{
 	
-		SoundObject.clickSound ();
 		_currentID1++;
 		ShowID(_currentID + 1);
 	}
 	void ShowPrevious()
 	{
-		SoundObject.clickSound ();
 		_currentID1--;
 		ShowID(_currentID - 1);
 	}

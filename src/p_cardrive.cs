@@ -542,9 +542,8 @@ public class p_cardrive : MonoBehaviour
                         RearRightWheel.motorTorque = revMaxTroque * -1f;
                         FrontLeftWheel.motorTorque = revMaxTroque * -1f;
                         FrontRightWheel.motorTorque = revMaxTroque * -1f;
-                        // Reverse push uses the local up axis, unlike the local right axis used
-                        // going forward.
-                        rb.AddForce(transform.up * (revMaxTroque * -1f));
+                        // Reverse push along the local right axis, the one used going forward.
+                        rb.AddForce(transform.right * (revMaxTroque * -1f));
                     }
                 }
                 else
