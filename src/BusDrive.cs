@@ -261,7 +261,7 @@ public class BusDrive : MonoBehaviour
                 RRWheelCollider.motorTorque = -revMaxTroque;
                 FLWheelCollider.motorTorque = -revMaxTroque;
                 FRWheelCollider.motorTorque = -revMaxTroque;
-                rb.AddForce(transform.up * (-revMaxTroque));
+                rb.AddForce(transform.right * (-revMaxTroque));
             }
             else
             {
