@@ -157,7 +157,7 @@ public class BusDrive : MonoBehaviour
 
     public void moveCar()
     {
-        if (forCheck || (Input.GetKey("up")))
+        if (forCheck || Input.GetKey("up"))
         {
             speedFactor = GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
             // Wheel rpm is scaled by three times the collider radius, so the result is signed and
@@ -196,7 +196,7 @@ public class BusDrive : MonoBehaviour
                 FRWheelCollider.motorTorque = maxTroque;
                 RLWheelCollider.motorTorque = maxTroque;
                 RRWheelCollider.motorTorque = maxTroque;
-                rb.AddForce(transform.right * (maxTroque));
+                rb.AddForce(transform.right * maxTroque);
             }
             else
             {
@@ -210,7 +210,7 @@ public class BusDrive : MonoBehaviour
                 RRWheelCollider.motorTorque = 0;
             }
         }
-        else if (revCheck || (Input.GetKey("down")))
+        else if (revCheck || Input.GetKey("down"))
         {
             speedFactor = GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
             currentSpeed = 2 * (3 * RLWheelCollider.radius) * RLWheelCollider.rpm * 60 / 1000;
@@ -296,7 +296,7 @@ public class BusDrive : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Control") == 2)
         {
-            if (leftCheckB || (Input.GetKey("left")))
+            if (leftCheckB || Input.GetKey("left"))
             {
                 speedFactor = GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
                 // The 2.8 factor makes steering reach its minimum early. Mathf.Lerp clamps t to
@@ -309,7 +309,7 @@ public class BusDrive : MonoBehaviour
                 FLWheelCollider.steerAngle = -currentsteer;
                 FRWheelCollider.steerAngle = -currentsteer;
             }
-            else if (rightCheckB || (Input.GetKey("right")))
+            else if (rightCheckB || Input.GetKey("right"))
             {
                 speedFactor = GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
                 speedFactor = speedFactor * 2.8f;
@@ -722,9 +722,9 @@ public class BusDrive : MonoBehaviour
     /// </summary>
     public void setRigidBody(Collision Other, float Mass)
     {
-        (Other.gameObject).AddComponent<Rigidbody>();
-        (Other.gameObject).GetComponent<Rigidbody>().mass = Mass;
-        (Other.gameObject).tag = "Unused";
+        Other.gameObject.AddComponent<Rigidbody>();
+        Other.gameObject.GetComponent<Rigidbody>().mass = Mass;
+        Other.gameObject.tag = "Unused";
     }
 
     IEnumerator destroyFirePartical()
@@ -892,7 +892,7 @@ public class BusDrive : MonoBehaviour
             // with the bus under 1 km/h. A bus partly over the line does not complete the level.
             if (RLWheelCollider.GetGroundHit(out WheelHitRL) && RRWheelCollider.GetGroundHit(out WheelHitRR) && FLWheelCollider.GetGroundHit(out WheelHitFL) && FRWheelCollider.GetGroundHit(out WheelHitFR))
             {
-                if ((WheelHitFL.collider).gameObject.tag == "FinishPoint" && (WheelHitFR.collider).gameObject.tag == "FinishPoint" && (WheelHitRL.collider).gameObject.tag == "FinishPoint" && (WheelHitRR.collider).gameObject.tag == "FinishPoint")
+                if (WheelHitFL.collider.gameObject.tag == "FinishPoint" && WheelHitFR.collider.gameObject.tag == "FinishPoint" && WheelHitRL.collider.gameObject.tag == "FinishPoint" && WheelHitRR.collider.gameObject.tag == "FinishPoint")
                 {
                     GameObject go = GameObject.Find("Main Camera");
                     PlayArea PA = go.GetComponent<PlayArea>();

@@ -19,7 +19,7 @@ public class ChooseCar : MonoBehaviour {
 	private int _currentID;
 	private int _currentID1;
 	public Canvas playAreaCan,chooseCarCan;
-	public UnityEngine.Animation camAnim;
+	public Animation camAnim;
 	public Animator bus1Animator,bus2Animator;
 	public GameObject map;
 	bool chooseBusAnim;

@@ -348,7 +348,7 @@ public class p_cardrive : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 health -= value;
 
-                EnergyBar.size = (float)health / 100f;
+                EnergyBar.size = health / 100f;
 
                 if (i > 178)
                 {
@@ -415,7 +415,7 @@ public class p_cardrive : MonoBehaviour
             pivotpoint = new Vector2(Screen.width / 2, Screen.height);
 
             //Calculate speed ratio
-            float speedratio = (float)speed / topSpeed;
+            float speedratio = speed / topSpeed;
             // Needle runs from 20 degrees at rest to 155 at topSpeed; at speed 25 with topSpeed 50
             // it sits at 20 + 0.5 * 135 = 87.5.
             float angleratio = Mathf.Lerp(20, 155, speedratio);
@@ -475,7 +475,7 @@ public class p_cardrive : MonoBehaviour
             {
 
                 speedFactor = GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
-                speedFactor = (speedFactor * 3.2f);
+                speedFactor = speedFactor * 3.2f;
                 // Wheel surface speed from rpm and radius, rounded; only its sign is used, to tell
                 // if the wheels still turn backwards before forward drive is given.
                 currentSpeed = 6f * RearLeftWheel.radius * RearLeftWheel.rpm * 60 / 1000;
