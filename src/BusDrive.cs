@@ -144,7 +144,7 @@ public class BusDrive : MonoBehaviour
             moveCar();
 
             animationCheck();
-            gethited123();
+            checkFinish();
         }
 
         // The joystick position is read every frame even before the race starts, so x is already
@@ -524,8 +524,8 @@ public class BusDrive : MonoBehaviour
         {
             setLifeBar();
             setRigidBody(other, 18f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsT = Instantiate(leaves, TEMP.point, Quaternion.identity) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsT = Instantiate(leaves, contact.point, Quaternion.identity) as GameObject;
             // The effect is spawned at the contact point, then moved to the struck object's origin
             // and parented to it so it travels with the object.
             ExsT.transform.position = other.gameObject.transform.position;
@@ -540,8 +540,8 @@ public class BusDrive : MonoBehaviour
             if (speed >= 20)
             {
                 setRigidBody(other, 200f);
-                ContactPoint TEMP = other.contacts[0];
-                GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+                ContactPoint contact = other.contacts[0];
+                GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
                 ExsP.transform.position = other.gameObject.transform.position;
                 StartCoroutine(destroySparkPartical());
             }
@@ -551,8 +551,8 @@ public class BusDrive : MonoBehaviour
             setLifeBar();
             SoundObject.LightSound();
             setRigidBody(other, 35f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsP.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroySparkPartical());
         }
@@ -561,8 +561,8 @@ public class BusDrive : MonoBehaviour
             setLifeBar();
             setRigidBody(other, 25f);
             SoundObject.WaterSoundOn();
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsW = Instantiate(water, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsW = Instantiate(water, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsW.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroyWaterPartical());
         }
@@ -575,8 +575,8 @@ public class BusDrive : MonoBehaviour
         {
             setLifeBar();
             setRigidBody(other, 15f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsF = Instantiate(cocrates, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsF = Instantiate(cocrates, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsF.transform.position = other.gameObject.transform.position;
         }
         else if (other.gameObject.tag == "Gril")
@@ -590,8 +590,8 @@ public class BusDrive : MonoBehaviour
             SoundObject.LightSound();
             setLifeBar();
             setRigidBody(other, 75f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsP.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroySparkPartical());
         }
@@ -600,8 +600,8 @@ public class BusDrive : MonoBehaviour
             SoundObject.LightSound();
             setLifeBar();
             setRigidBody(other, 32f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsP.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroySparkPartical());
         }
@@ -610,8 +610,8 @@ public class BusDrive : MonoBehaviour
             SoundObject.LightSound();
             setLifeBar();
             setRigidBody(other, 250f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsP.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroySparkPartical());
         }
@@ -625,8 +625,8 @@ public class BusDrive : MonoBehaviour
             SoundObject.LightSound();
             setLifeBar();
             setRigidBody(other, 550f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsP.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroySparkPartical());
         }
@@ -635,8 +635,8 @@ public class BusDrive : MonoBehaviour
             SoundObject.LightSound();
             setLifeBar();
             setRigidBody(other, 28f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsP = Instantiate(spark, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsP = Instantiate(spark, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsP.transform.position = other.gameObject.transform.position;
             StartCoroutine(destroySparkPartical());
         }
@@ -645,8 +645,8 @@ public class BusDrive : MonoBehaviour
             SoundObject.LightSound();
             setLifeBar();
             setRigidBody(other, 265f);
-            ContactPoint TEMP = other.contacts[0];
-            GameObject ExsF = Instantiate(fire, TEMP.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            ContactPoint contact = other.contacts[0];
+            GameObject ExsF = Instantiate(fire, contact.point, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             ExsF.transform.position = other.gameObject.transform.position;
             ExsF.transform.parent = other.gameObject.transform;
             StartCoroutine(destroyFirePartical());
@@ -884,7 +884,7 @@ public class BusDrive : MonoBehaviour
     }
 
 
-    void gethited123()
+    void checkFinish()
     {
         if ((int)speed == 0)
         {

@@ -10,7 +10,7 @@ public class SkidMark : MonoBehaviour {
     private WheelHit WheelHit1;
     private bool checkSkid;
     GameObject findCar;
-    private BusDrive PCD;
+    private BusDrive bus;
     // Use this for initialization
 
 	void Start () {
@@ -19,7 +19,7 @@ public class SkidMark : MonoBehaviour {
         findCar = GameObject.FindWithTag("Bus");
         if (findCar)
         {
-            PCD = findCar.GetComponent<BusDrive>();
+            bus = findCar.GetComponent<BusDrive>();
         }
 	}
 	
@@ -41,10 +41,10 @@ public class SkidMark : MonoBehaviour {
         }
         else
         {
-            if (PCD.speed >= 7)
+            if (bus.speed >= 7)
             {
                 // Steering beyond 6 either way counts as a sharp turn.
-                if (PCD.currentsteer > 6 || PCD.currentsteer < -6)
+                if (bus.currentsteer > 6 || bus.currentsteer < -6)
                 {
                     if (checkSkid == true)
                     {
@@ -55,7 +55,7 @@ public class SkidMark : MonoBehaviour {
                         SkidMarkPrefab.gameObject.SetActive(false);
                     }
                 }
-                else if (PCD.currentsteer < 6 || PCD.currentsteer > -6)
+                else if (bus.currentsteer < 6 || bus.currentsteer > -6)
                 {
                     SkidMarkPrefab.gameObject.SetActive(false);
                 }
