@@ -7,7 +7,7 @@ using Xunit;
 public class JobTests : Harness
 {
     [Fact]
-    public void J01_SplashSoundSwitchKeepsTheChoiceAndTheMusicFollows()
+    public void SplashSoundSwitchKeepsTheChoiceAndTheMusicFollows()
     {
         string prefs = Prefs();
         Assert.Contains("Sound started: backgrnd", Start("splash", prefs));
@@ -24,7 +24,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J02_SplashMenu()
+    public void SplashMenu()
     {
         string shown = Start("splash", null, "wait 0.5");
         Assert.Contains("Banner ad shown", shown);
@@ -41,7 +41,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J03_ControlChoiceSavesTheModeAndBackGoesToSplash()
+    public void ControlChoiceSavesTheModeAndBackGoesToSplash()
     {
         string[] buttons = { "tiltClick", "buttonClick", "wheelClick", "joyStickClick" };
         for (int i = 0; i < 4; i++)
@@ -55,7 +55,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J04_LevelMenu()
+    public void LevelMenu()
     {
         Start("level1");
         Assert.Equal(1, PlayerPrefs.GetInt("unlockLevel"));
@@ -82,11 +82,11 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J05_LoadingLoadsTheBusScene() =>
+    public void LoadingLoadsTheBusScene() =>
         Assert.Contains("Scene loaded: playarea1", Start("Loading"));
 
     [Fact]
-    public void J06_VehicleChooser()
+    public void VehicleChooser()
     {
         Start("level1", Prefs("CityTruck_Sound=1", "Control=2"), "Level1");
         Assert.True(Get<Canvas>("chooseCarCan").enabled);
@@ -115,7 +115,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J07_BusPedalsAndEachControlModeSteer()
+    public void BusPedalsAndEachControlModeSteer()
     {
         Start("level1", Prefs("Control=2", "CityTruck_Sound=1"), "Level1", "getPlayHit", "wait 0.3");
         WheelCollider wheel = Get<BusDrive>("Bus1").FLWheelCollider;
@@ -144,7 +144,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J08_CrashesCostLifeAndAnEmptyBarEndsTheRound()
+    public void CrashesCostLifeAndAnEmptyBarEndsTheRound()
     {
         Drive(2);
         Do("hit Tree");
@@ -158,7 +158,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J09_PassengerBoardsAndGetsOffAtStops()
+    public void PassengerBoardsAndGetsOffAtStops()
     {
         Drive(2);
         Do("enter PickUpPoint", "wait 0.5");
@@ -175,7 +175,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J10_FinishGivesStarsAndTheNextLevel()
+    public void FinishGivesStarsAndTheNextLevel()
     {
         string prefs = Prefs("Control=2", "Level=1", "new123=123");
         Start("playarea1", prefs, "wait 0.5", "hit Box", "ground Finish");
@@ -188,7 +188,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J11_PedestriansEndTheRoundWhenHitAndWaitForCars()
+    public void PedestriansEndTheRoundWhenHitAndWaitForCars()
     {
         Drive(2);
         Do("hit BusStopBoy");
@@ -218,7 +218,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J12_TrafficCarFollowsItsPathAndStopsForTheBus()
+    public void TrafficCarFollowsItsPathAndStopsForTheBus()
     {
         Drive(2);
         PoliceCar taxi = Get<PoliceCar>("taxi 1_1");
@@ -233,7 +233,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J13_SkidMarkOnSharpFastTurnsOnly()
+    public void SkidMarkOnSharpFastTurnsOnly()
     {
         Drive(1);
         GameObject mark = Obj("SkidMarkPrefab");
@@ -253,7 +253,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J14_ChaseCameraBehindTheBusAndInFrontAfterACrash()
+    public void ChaseCameraBehindTheBusAndInFrontAfterACrash()
     {
         Drive(2);
         Transform bus = Obj("Bus1").transform, camera = Obj("Main Camera").transform;
@@ -264,7 +264,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J15_CarSceneControls()
+    public void CarSceneControls()
     {
         Start("playarea", Prefs("atmosphere=7"));
         Assert.False(Get<Light>("sun").enabled);
@@ -306,7 +306,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J16_OneAdsObjectInterstitialsReloadAndBackQuits()
+    public void OneAdsObjectInterstitialsReloadAndBackQuits()
     {
         string start = Start("splash");
         Assert.Contains("StartApp banner ad shown", start);
@@ -323,7 +323,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J17_SplashImagesCycleAndMoreGamesOpens()
+    public void SplashImagesCycleAndMoreGamesOpens()
     {
         Start("splash");
         RawImage image = Get<RawImage>("first");
@@ -333,7 +333,7 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J18_EffectsPlayOutThenGo()
+    public void EffectsPlayOutThenGo()
     {
         Drive(2);
         Do("hit Tree");
@@ -348,14 +348,14 @@ public class JobTests : Harness
     }
 
     [Fact]
-    public void J19_ButtonScalesWithItsCanvas()
+    public void ButtonScalesWithItsCanvas()
     {
         Start("splash");
         Assert.Equal(new Vector2(300f, 120f).ToString(), ((RectTransform)Obj("play button").transform).sizeDelta.ToString());
     }
 
     [Fact]
-    public void J20_PathDrawsItsRoute()
+    public void PathDrawsItsRoute()
     {
         string drawn = Start("playarea1", null, "gizmos");
         Assert.Equal(3, drawn.Split('\n').Count(d => d.StartsWith("line ")));
