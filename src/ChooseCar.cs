@@ -125,14 +125,14 @@ public class ChooseCar : MonoBehaviour {
 		
 		camAnim.Stop ();
 		map.SetActive (true);
-		GameObject fmce = GameObject.Find ("Main Camera");
+		GameObject mainCamera = GameObject.Find ("Main Camera");
 		// goDirect waits 0.2 s, so the camera scripts below are set up before the bus and map
 		// camera start.
 		StartCoroutine ("goDirect");
 		
-		SteeringWheel SMCSharp = fmce.GetComponent<SteeringWheel> ();
-		carcamcsharp CCSharp = fmce.GetComponent<carcamcsharp> ();
-		PlayArea PASharp = fmce.GetComponent<PlayArea> ();
+		SteeringWheel SMCSharp = mainCamera.GetComponent<SteeringWheel> ();
+		carcamcsharp CCSharp = mainCamera.GetComponent<carcamcsharp> ();
+		PlayArea PASharp = mainCamera.GetComponent<PlayArea> ();
 		
 		SMCSharp.assignEvent ();
 		CCSharp.findCar ();
@@ -155,9 +155,9 @@ public class ChooseCar : MonoBehaviour {
 		GOList [PlayerPrefs.GetInt ("selectedCar")].GetComponent<BusDrive> ().getStarted = true;  
 		GOList [PlayerPrefs.GetInt ("selectedCar")].GetComponent<BusDrive> ().setPosition ();
 		
-		GameObject gogogo = GameObject.Find ("MapCam");
+		GameObject mapCam = GameObject.Find ("MapCam");
 		
-		MapCamera MC = gogogo.GetComponent<MapCamera>();
+		MapCamera MC = mapCam.GetComponent<MapCamera>();
 		
 		MC.getStarted = true;
 		MC.setMap ();

@@ -678,7 +678,7 @@ public class p_cardrive : MonoBehaviour
         Time.timeScale = 1;
 
     }
-    IEnumerator pp()
+    IEnumerator loadChooseCar()
     {
         yield return new WaitForSeconds(0.2f);
 
@@ -687,7 +687,7 @@ public class p_cardrive : MonoBehaviour
     }
     public void rateus()
     {
-        StartCoroutine( pp());
+        StartCoroutine( loadChooseCar());
         // The three menu buttons stay disabled for 6 s so a second tap cannot start another scene
         // load.
         rate.interactable = false;
